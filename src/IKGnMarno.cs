@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace KGnMarnoBD
+{
+	/// <summary>
+	/// Contratos (interfaces)
+	/// </summary>
+	[ComVisible(true)]
+    [Guid("DF8E77FE-456B-4A11-B187-C0D4A1273399")]
+    public interface IKGnMarno
+    {
+        /// <summary>
+        /// Stores the two address values and opens a new channel. It must be called before any
+        /// other member.
+        /// </summary>
+        void Set_Appserver(String valueA, String valueB );
+        /// <summary>
+        /// Returns 0 on success. A timeout also returns 0, with its message in p_txtError.
+        /// </summary>
+        Int32 ProgramLogin(Object p_data_in, out Object p_data_out, out String p_txtError);
+
+        /// <summary>
+        /// A Null payload is sent as { "" }.
+        /// </summary>
+        Int32 Generic(Object pDataIN, out Object pDataOUT);
+        DateTime BuscarFechaServidor();
+        void ActualizarSalidas(String pStCodProg);
+        void BuscarPathProgramaArreglo(Object pArrPrograma, String pStParams, String pStTipUsua, String pStCodUsua, out Object pDataOUT);
+        Int32 GenerarRMT(Object pDataIN);
+        void AsignaEmpresa(Object pDataIN);
+        Int32 EjecutarSQL(Object pDataIN, out Object pDataOUT, out string pStError);
+    }
+}
