@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
 using AppServer;
-using KGnMarnoBD;
 using Xunit;
 
 namespace KGnMarnoBD.Tests
@@ -15,14 +14,13 @@ namespace KGnMarnoBD.Tests
     public class KGnMarnoTests : IDisposable
     {
         private readonly ServiceHost host;
-        private readonly string puerto;
         private readonly KGnMarno kgn = new KGnMarno();
 
         public KGnMarnoTests()
         {
             var libre = new TcpListener(IPAddress.Loopback, 0);
             libre.Start();
-            puerto = ((IPEndPoint)libre.LocalEndpoint).Port.ToString();
+            var puerto = ((IPEndPoint)libre.LocalEndpoint).Port.ToString();
             libre.Stop();
             host = ServidorKGnMarno.Abrir(int.Parse(puerto));
             kgn.Set_Appserver("localhost", puerto);
