@@ -16,7 +16,7 @@ namespace KGnMarnoBD
         /// </summary>
         void Set_Appserver(String valueA, String valueB );
         /// <summary>
-        /// Returns 0 on success. A timeout also returns 0, with its message in p_txtError.
+        /// Returns 0 on success. A timeout returns -1, with its message in p_txtError.
         /// </summary>
         Int32 ProgramLogin(Object p_data_in, out Object p_data_out, out String p_txtError);
 

@@ -358,8 +358,9 @@ namespace KGnMarnoBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
-            // Each call builds a new channel and drops the old reference without closing it. The
-            // address values are kept so InicializaServer can reconnect.
+            // Each call aborts the old channel and builds a new one. The address values are kept
+            // so InicializaServer can reconnect.
+            if (com != null) ((IClientChannel)com).Abort();
             com = new ServiceWrapper<IKGnMarnoWCF>(valueA, valueB).Channel;
         }
 
@@ -402,12 +403,11 @@ namespace KGnMarnoBD
             }
             catch (System.TimeoutException t)
             {
-                // A timeout does not throw. It returns 0 with the timeout text in p_txtError and 0
-                // in p_data_out. InicializaServer checks only for non-zero, so it treats this case
-                // as a successful login.
+                // A timeout does not throw. It returns -1 with the timeout text in p_txtError and 0
+                // in p_data_out, so InicializaServer reports it as a failed login.
                 p_data_out = 0;
                 p_txtError = t.Message;
-                return 0;
+                return -1;
             }
             catch (Exception ex)
             {

@@ -48,6 +48,9 @@ namespace KGnMarnoBD.Tests
 
             Assert.Equal(1, kgn.ProgramLogin(new object[] { "", "clave" }, out salida, out error));
             Assert.Equal("Usuario vacio", error);
+
+            host.Abort();
+            Assert.NotEqual(0, kgn.ProgramLogin(new object[] { "ana", "clave" }, out salida, out error));
         }
 
         [Fact]
