@@ -14,7 +14,7 @@ namespace KGnMarnoBD
         /// Stores the two address values and opens a new channel. It must be called before any
         /// other member.
         /// </summary>
-        void Set_Appserver(String valueA, String valueB );
+        void Set_Appserver(String pStServidor, String pStPuerto );
         /// <summary>
         /// Returns 0 on success. A timeout returns -1, with its message in p_txtError.
         /// </summary>

@@ -30,13 +30,13 @@ namespace KGnMarnoBD
         /// </summary>
         private string g_Txterror;
         /// <summary>
-        /// The g_value a
+        /// El servidor de aplicaciones
         /// </summary>
-        private string g_valueA;
+        private string g_servidor;
         /// <summary>
-        /// The g_value b
+        /// El puerto del servidor de aplicaciones
         /// </summary>
-        private string g_valueB;
+        private string g_puerto;
         // - COMPLIANCE WITH DATASNAP -------------------------------------------------
         /// <summary>
         /// The message
@@ -339,7 +339,7 @@ namespace KGnMarnoBD
             // This replays the last address values and login payload. It relies on Set_Appserver
             // and ProgramLogin having each succeeded once on this instance, otherwise it runs with
             // null values.
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_puerto);
             // A non-zero login result means the new session could not log in, and the server's
             // error text becomes the COM error. This call also overwrites g_data_out and
             // g_Txterror.
@@ -352,16 +352,16 @@ namespace KGnMarnoBD
         /// <summary>
         /// Sets the appserver.
         /// </summary>
-        /// <param name="valueA">The value a.</param>
-        /// <param name="valueB">The value b.</param>
-        public void Set_Appserver(String valueA, String valueB)
+        /// <param name="pStServidor">El servidor de aplicaciones.</param>
+        /// <param name="pStPuerto">El puerto del servidor de aplicaciones.</param>
+        public void Set_Appserver(String pStServidor, String pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = pStServidor;
+            g_puerto = pStPuerto;
             // Each call aborts the old channel and builds a new one. The address values are kept
             // so InicializaServer can reconnect.
             if (com != null) ((IClientChannel)com).Abort();
-            com = new ServiceWrapper<IKGnMarnoWCF>(valueA, valueB).Channel;
+            com = new ServiceWrapper<IKGnMarnoWCF>(pStServidor, pStPuerto).Channel;
         }
 
         /// <summary>

@@ -8,13 +8,13 @@ namespace KactusDiscovery
     public class ServiceWrapper<T>
     {
         /// <summary>
-        /// Crea el canal a net.tcp://valueA:valueB/nombre del contrato.
+        /// Crea el canal a net.tcp://servidor:puerto/nombre del contrato.
         /// </summary>
-        /// <param name="valueA">Servidor.</param>
-        /// <param name="valueB">Puerto.</param>
-        public ServiceWrapper(string valueA, string valueB)
+        /// <param name="servidor">Servidor.</param>
+        /// <param name="puerto">Puerto.</param>
+        public ServiceWrapper(string servidor, string puerto)
         {
-            var direccion = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
+            var direccion = new EndpointAddress("net.tcp://" + servidor + ":" + puerto + "/" + typeof(T).Name);
             Channel = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), direccion).CreateChannel();
         }
 
