@@ -393,12 +393,6 @@ namespace KGnMarnoBD
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                // Both branches throw the same COMException, so the channel state has no effect on
-                // the outcome.
-                if (((IClientChannel)com).State != System.ServiceModel.CommunicationState.Opened)
-                {
-                    throw new COMException(ex.Message);
-                }
                 throw new COMException(ex.Message);
             }
             catch (System.TimeoutException t)
@@ -539,7 +533,6 @@ namespace KGnMarnoBD
                 object[] pSalida;
                 com.BuscarPathProgramaArreglo(programas, pStParams, pStTipUsua, pStCodUsua, out pSalida);
                 pDataOUT = pSalida;
-                return;
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -571,8 +564,7 @@ namespace KGnMarnoBD
                 // The cast sits inside the try, so a bad input type comes back as a COMException
                 // holding the InvalidCastException type name.
                 var dIN = (object[])pDataIN;
-                int iRta = com.GenerarRMT(dIN);
-                return iRta;
+                return com.GenerarRMT(dIN);
             }
             catch (System.ServiceModel.FaultException ex)
             {
