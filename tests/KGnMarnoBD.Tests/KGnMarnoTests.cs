@@ -20,10 +20,10 @@ namespace KGnMarnoBD.Tests
         {
             var libre = new TcpListener(IPAddress.Loopback, 0);
             libre.Start();
-            var puerto = ((IPEndPoint)libre.LocalEndpoint).Port.ToString();
+            var puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
             libre.Stop();
-            host = ServidorKGnMarno.Abrir(int.Parse(puerto));
-            kgn.Set_Appserver("localhost", puerto);
+            host = ServidorKGnMarno.Abrir(puerto);
+            kgn.Set_Appserver("localhost", puerto.ToString());
         }
 
         public void Dispose()
