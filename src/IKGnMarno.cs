@@ -11,7 +11,7 @@ namespace KGnMarnoBD
     public interface IKGnMarno
     {
         /// <summary>
-        /// Stores the two address values and opens a new channel. It must be called before any
+        /// Stores the server and port and opens a new channel. It must be called before any
         /// other member.
         /// </summary>
         void Set_Appserver(String pStServidor, String pStPuerto );

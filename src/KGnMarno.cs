@@ -336,7 +336,7 @@ namespace KGnMarnoBD
         /// <exception cref="System.Runtime.InteropServices.COMException"></exception>
         private void InicializaServer()
         {
-            // This replays the last address values and login payload. It relies on Set_Appserver
+            // This replays the last server, port and login payload. It relies on Set_Appserver
             // and ProgramLogin having each succeeded once on this instance, otherwise it runs with
             // null values.
             Set_Appserver(g_servidor, g_puerto);
@@ -358,7 +358,7 @@ namespace KGnMarnoBD
         {
             g_servidor = pStServidor;
             g_puerto = pStPuerto;
-            // Each call aborts the old channel and builds a new one. The address values are kept
+            // Each call aborts the old channel and builds a new one. The server and port are kept
             // so InicializaServer can reconnect.
             if (com != null) ((IClientChannel)com).Abort();
             com = new ServiceWrapper<IKGnMarnoWCF>(pStServidor, pStPuerto).Channel;
